@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class BotName {
+	public string name;
+	public bool isFree = true;
+}

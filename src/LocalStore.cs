@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// How many of each item the player holds, kept in PlayerPrefs.
+/// </summary>
+public static class LocalStore {
+	public static void GiveItem (string id, int amount) {
+		PlayerPrefs.SetInt("Item" + id, PlayerPrefs.GetInt("Item" + id) + amount);
+	}
+}

@@ -1,0 +1,54 @@
+// Stand-in for Photon PUN networking: one room on this machine with no server. Only the members that
+// the game's scripts, the example and the tests call; an RPC runs at once on the view's own object.
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+namespace Photon {
+	public class MonoBehaviour : UnityEngine.MonoBehaviour {
+		public PhotonView photonView { get { return GetComponent<PhotonView>(); } }
+	}
+}
+
+public class PunRPC : Attribute { }
+
+public enum PhotonTargets { All }
+
+public class PhotonPlayer {
+	public bool isMasterClient;
+}
+
+public class PhotonMessageInfo {
+	public PhotonPlayer sender;
+}
+
+public class PhotonView : Photon.MonoBehaviour {
+	public int viewID;
+	public bool isMine;
+
+	public static PhotonView Find(int viewID) {
+		return UnityEngine.Object.FindObjectsOfType<PhotonView>(true).FirstOrDefault(v => v.viewID == viewID);
+	}
+
+	public void RPC(string methodName, PhotonTargets target, params object[] parameters) {
+		foreach (var c in gameObject.components.ToArray()) {
+			var method = c.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			if (method == null || !method.IsDefined(typeof(PunRPC))) continue;
+			var last = method.GetParameters().LastOrDefault();
+			var args = last?.ParameterType == typeof(PhotonMessageInfo) ? parameters.Append(new PhotonMessageInfo { sender = PhotonNetwork.player }) : parameters;
+			method.Invoke(c, args.ToArray());
+		}
+	}
+}
+
+public static class PhotonNetwork {
+	/// <summary>The local player: master client of the room unless set otherwise.</summary>
+	public static PhotonPlayer player = new PhotonPlayer { isMasterClient = true };
+
+	public static bool isMasterClient { get { return player.isMasterClient; } }
+
+	public static double time { get { return Time.time; } }
+
+	public static void Destroy(GameObject targetGo) { UnityEngine.Object.Destroy(targetGo); }
+}
