@@ -7,7 +7,7 @@ using UnityEngine;
 
 namespace Photon {
 	public class MonoBehaviour : UnityEngine.MonoBehaviour {
-		public PhotonView photonView { get { return GetComponent<PhotonView>(); } }
+		public PhotonView photonView => GetComponent<PhotonView>();
 	}
 }
 
@@ -27,9 +27,8 @@ public class PhotonView : Photon.MonoBehaviour {
 	public int viewID;
 	public bool isMine;
 
-	public static PhotonView Find(int viewID) {
-		return UnityEngine.Object.FindObjectsOfType<PhotonView>(true).FirstOrDefault(v => v.viewID == viewID);
-	}
+	public static PhotonView Find(int viewID) =>
+		UnityEngine.Object.FindObjectsOfType<PhotonView>(true).FirstOrDefault(v => v.viewID == viewID);
 
 	public void RPC(string methodName, PhotonTargets target, params object[] parameters) {
 		foreach (var c in gameObject.components.ToArray()) {
@@ -43,12 +42,12 @@ public class PhotonView : Photon.MonoBehaviour {
 }
 
 public static class PhotonNetwork {
-	/// <summary>The local player: master client of the room unless set otherwise.</summary>
+	// The local player: master client of the room unless set otherwise.
 	public static PhotonPlayer player = new PhotonPlayer { isMasterClient = true };
 
-	public static bool isMasterClient { get { return player.isMasterClient; } }
+	public static bool isMasterClient => player.isMasterClient;
 
-	public static double time { get { return Time.time; } }
+	public static double time => Time.time;
 
-	public static void Destroy(GameObject targetGo) { UnityEngine.Object.Destroy(targetGo); }
+	public static void Destroy(GameObject targetGo) => UnityEngine.Object.Destroy(targetGo);
 }

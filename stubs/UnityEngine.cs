@@ -13,12 +13,9 @@ namespace UnityEngine {
 	public static class Engine {
 		internal static readonly List<GameObject> scene = new List<GameObject>();
 		internal static readonly List<Object> doomed = new List<Object>();
-		internal static KeyCode[] keys = new KeyCode[0];
+		internal static KeyCode[] keys = { };
 
-		/// <summary>
-		/// One frame: Awake, then Start, then Update across the scene; Destroy takes effect at the frame's
-		/// end (and a Destroy between frames before the next one).
-		/// </summary>
+		// A Destroy takes effect at the end of the frame (one made between frames, before the next).
 		public static void Frame(float deltaTime, params KeyCode[] keysDown) {
 			Flush();
 			Time.deltaTime = deltaTime;
@@ -30,9 +27,7 @@ namespace UnityEngine {
 			Flush();
 		}
 
-		static MonoBehaviour[] Behaviours() {
-			return Object.FindObjectsOfType<MonoBehaviour>();
-		}
+		static MonoBehaviour[] Behaviours() => Object.FindObjectsOfType<MonoBehaviour>();
 
 		static void Flush() {
 			foreach (var o in doomed.ToArray()) if (!o.destroyed) o.Kill();
@@ -43,19 +38,18 @@ namespace UnityEngine {
 	public class Object {
 		internal bool destroyed;
 
-		public static void Destroy(Object obj) { Engine.doomed.Add(obj); }
+		public static void Destroy(Object obj) => Engine.doomed.Add(obj);
 		public static void DontDestroyOnLoad(Object target) { }
 
-		public static T[] FindObjectsOfType<T>(bool includeInactive = false) where T : Object {
-			return Engine.scene.Where(g => includeInactive || g.activeSelf).SelectMany(g => g.components.Prepend<Object>(g)).OfType<T>().ToArray();
-		}
+		public static T[] FindObjectsOfType<T>(bool includeInactive = false) where T : Object =>
+			Engine.scene.Where(g => includeInactive || g.activeSelf).SelectMany(g => g.components.Prepend<Object>(g)).OfType<T>().ToArray();
 
-		internal virtual void Kill() { destroyed = true; }
+		internal virtual void Kill() => destroyed = true;
 
 		// As in Unity, a destroyed object equals null.
-		public static bool operator ==(Object a, Object b) { return ReferenceEquals(Live(a), Live(b)); }
-		public static bool operator !=(Object a, Object b) { return !(a == b); }
-		static Object Live(Object o) { return o is null || o.destroyed ? null : o; }
+		public static bool operator ==(Object a, Object b) => ReferenceEquals(Live(a), Live(b));
+		public static bool operator !=(Object a, Object b) => !(a == b);
+		static Object Live(Object o) => o is null || o.destroyed ? null : o;
 	}
 
 	public class GameObject : Object {
@@ -71,7 +65,7 @@ namespace UnityEngine {
 			Engine.scene.Add(this);
 		}
 
-		public void SetActive(bool value) { activeSelf = value; }
+		public void SetActive(bool value) => activeSelf = value;
 
 		public T AddComponent<T>() where T : Component, new() {
 			var component = new T { gameObject = this };
@@ -79,7 +73,7 @@ namespace UnityEngine {
 			return component;
 		}
 
-		public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(); }
+		public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
 		internal override void Kill() {
 			base.Kill();
@@ -90,9 +84,9 @@ namespace UnityEngine {
 
 	public class Component : Object {
 		public GameObject gameObject { get; internal set; }
-		public Transform transform { get { return gameObject.transform; } }
-		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
-		public bool CompareTag(string tag) { return gameObject.tag == tag; }
+		public Transform transform => gameObject.transform;
+		public T GetComponent<T>() => gameObject.GetComponent<T>();
+		public bool CompareTag(string tag) => gameObject.tag == tag;
 
 		internal override void Kill() {
 			base.Kill();
@@ -104,43 +98,40 @@ namespace UnityEngine {
 	public class MonoBehaviour : Component {
 		internal bool awake, started;
 
-		public static void print(object message) { Console.WriteLine(message); }
+		public static void print(object message) => Console.WriteLine(message);
 
-		internal void Call(string message) {
+		internal void Call(string message) =>
 			GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(this, null);
-		}
 	}
 
 	public class Transform : Component {
 		public Vector3 position;
 		public Quaternion rotation;
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
+		public Vector3 eulerAngles => rotation.eulerAngles;
 	}
 
 	public class RectTransform : Transform {
 		public Vector3 anchoredPosition3D;
 		public Vector2 sizeDelta;
 		public Vector2 anchoredPosition {
-			get { return new Vector2(anchoredPosition3D.x, anchoredPosition3D.y); }
-			set { anchoredPosition3D = new Vector3(value.x, value.y, anchoredPosition3D.z); }
+			get => new Vector2(anchoredPosition3D.x, anchoredPosition3D.y);
+			set => anchoredPosition3D = new Vector3(value.x, value.y, anchoredPosition3D.z);
 		}
 	}
 
 	public record struct Vector2(float x, float y);
 
 	public record struct Vector3(float x, float y, float z) {
-		public static Vector3 operator *(float d, Vector3 a) { return From(d * a.n); }
-		internal N.Vector3 n { get { return new N.Vector3(x, y, z); } }
-		internal static Vector3 From(N.Vector3 v) { return new Vector3(v.X, v.Y, v.Z); }
+		public static Vector3 operator *(float d, Vector3 a) => From(d * a.n);
+		internal N.Vector3 n => new N.Vector3(x, y, z);
+		internal static Vector3 From(N.Vector3 v) => new Vector3(v.X, v.Y, v.Z);
 	}
 
-	/// <summary>Kept as the Euler angles it was made from; turns vectors by z, then x, then y.</summary>
+	// Kept as the Euler angles it was made from; turns vectors by z, then x, then y.
 	public struct Quaternion {
 		public Vector3 eulerAngles;
 
-		public static Quaternion Euler(float x, float y, float z) {
-			return new Quaternion { eulerAngles = new Vector3(x, y, z) };
-		}
+		public static Quaternion Euler(float x, float y, float z) => new Quaternion { eulerAngles = new Vector3(x, y, z) };
 
 		internal N.Vector3 Rotate(N.Vector3 v) {
 			var r = MathF.PI / 180 * eulerAngles.n;
@@ -154,16 +145,12 @@ namespace UnityEngine {
 
 	public struct RaycastHit {
 		public Collider collider;
-		public float distance;
 	}
 
 	public class Camera : Component {
-		public float fieldOfView = 60;
-		public int pixelWidth = 800, pixelHeight = 600;
+		public float fieldOfView = 60, pixelWidth = 800, pixelHeight = 600;
 
-		public static Camera main {
-			get { return Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.CompareTag("MainCamera")); }
-		}
+		public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.CompareTag("MainCamera"));
 
 		public Ray ScreenPointToRay(Vector3 pos) {
 			float h = MathF.Tan(fieldOfView * MathF.PI / 360);
@@ -176,21 +163,21 @@ namespace UnityEngine {
 		public float scaleFactor = 1;
 	}
 
-	/// <summary>A sphere around its transform's position.</summary>
+	// A sphere around its transform's position.
 	public class Collider : Component {
 		public float radius = 0.5f;
 	}
 
 	public static class Physics {
 		public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance) {
-			hit = new RaycastHit { distance = maxDistance };
+			hit = new RaycastHit();
 			foreach (var c in Object.FindObjectsOfType<Collider>()) {
 				var toCentre = c.transform.position.n - ray.origin.n;
 				float along = N.Vector3.Dot(toCentre, ray.direction.n);
 				float off = toCentre.LengthSquared() - along * along;
 				float t = along - MathF.Sqrt(c.radius * c.radius - off);
-				if (off <= c.radius * c.radius && t >= 0 && t <= hit.distance) {
-					hit = new RaycastHit { collider = c, distance = t };
+				if (off <= c.radius * c.radius && t >= 0 && t <= maxDistance) {
+					(hit.collider, maxDistance) = (c, t);
 				}
 			}
 			return hit.collider != null;
@@ -207,45 +194,33 @@ namespace UnityEngine {
 	public enum KeyCode { F }
 
 	public static class Input {
-		public static bool GetKeyDown(KeyCode key) { return Engine.keys.Contains(key); }
+		public static bool GetKeyDown(KeyCode key) => Engine.keys.Contains(key);
 	}
 
 	public static class Debug {
-		public static void LogWarning(object message) { Console.WriteLine(message); }
+		public static void LogWarning(object message) => Console.WriteLine(message);
 	}
 
 	public static class Random {
-		public static int Range(int min, int max) { return System.Random.Shared.Next(min, max); }
+		public static int Range(int min, int max) => System.Random.Shared.Next(min, max);
 	}
 
-	/// <summary>Kept in a file in the working folder, so the values last from one run to the next.</summary>
+	// Kept in a file in the working folder, so the values last from one run to the next.
 	public static class PlayerPrefs {
 		const string file = "PlayerPrefs.json";
-		static Dictionary<string, string> prefs;
+		static readonly Dictionary<string, string> prefs = File.Exists(file) ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(file)) : new Dictionary<string, string>();
 
-		static Dictionary<string, string> Prefs {
-			get {
-				return prefs ??= File.Exists(file) ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(file)) : new Dictionary<string, string>();
-			}
-		}
-
-		public static string GetString(string key, string defaultValue = "") {
-			return Prefs.TryGetValue(key, out var value) ? value : defaultValue;
-		}
-
-		public static int GetInt(string key, int defaultValue = 0) {
-			return int.TryParse(GetString(key, null), out var value) ? value : defaultValue;
-		}
+		public static string GetString(string key, string defaultValue = "") => prefs.TryGetValue(key, out var value) ? value : defaultValue;
+		public static int GetInt(string key, int defaultValue = 0) => int.TryParse(GetString(key, null), out var value) ? value : defaultValue;
+		public static void SetInt(string key, int value) => SetString(key, value.ToString());
 
 		public static void SetString(string key, string value) {
-			Prefs[key] = value;
-			File.WriteAllText(file, JsonSerializer.Serialize(Prefs));
+			prefs[key] = value;
+			File.WriteAllText(file, JsonSerializer.Serialize(prefs));
 		}
 
-		public static void SetInt(string key, int value) { SetString(key, value.ToString()); }
-
 		public static void DeleteAll() {
-			Prefs.Clear();
+			prefs.Clear();
 			File.Delete(file);
 		}
 	}
@@ -254,7 +229,7 @@ namespace UnityEngine {
 namespace UnityEngine.UI {
 	public class Graphic : MonoBehaviour {
 		public Color color;
-		public RectTransform rectTransform { get { return gameObject.transform; } }
+		public RectTransform rectTransform => gameObject.transform;
 	}
 
 	public class Image : Graphic { }
