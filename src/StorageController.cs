@@ -1,9 +1,7 @@
 using System.Runtime.CompilerServices;
 using UnityEngine;
 
-/// <summary>
-/// What the player owns and has chosen, kept in PlayerPrefs under the property's name.
-/// </summary>
+// Kept in PlayerPrefs, each selection under its property's name.
 public static class StorageController {
 	public static bool IsFirstLaunch {
 		get { return PlayerPrefs.GetInt("IsFirstLaunch", 1) == 1; }

@@ -1,5 +1,4 @@
-// Stand-in for Photon PUN networking: one room on this machine with no server. Only the members that
-// the game's scripts, the example and the tests call; an RPC runs at once on the view's own object.
+// Stand-in for Photon PUN: one room on this machine with no server; an RPC runs at once on the view's object.
 using System;
 using System.Linq;
 using System.Reflection;
@@ -34,9 +33,8 @@ public class PhotonView : Photon.MonoBehaviour {
 		foreach (var c in gameObject.components.ToArray()) {
 			var method = c.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 			if (method == null || !method.IsDefined(typeof(PunRPC))) continue;
-			var last = method.GetParameters().LastOrDefault();
-			var args = last?.ParameterType == typeof(PhotonMessageInfo) ? parameters.Append(new PhotonMessageInfo { sender = PhotonNetwork.player }) : parameters;
-			method.Invoke(c, args.ToArray());
+			var info = method.GetParameters().LastOrDefault()?.ParameterType == typeof(PhotonMessageInfo);
+			method.Invoke(c, info ? parameters.Append(new PhotonMessageInfo { sender = PhotonNetwork.player }).ToArray() : parameters);
 		}
 	}
 }

@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine: only the members that the game's scripts, the example and the tests
-// call. It renders nothing; Engine.Frame plays the player loop over the objects built in code.
+// Stand-in for the Unity engine, with only the members that are called; Engine.Frame plays the player loop.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -23,7 +22,7 @@ namespace UnityEngine {
 			keys = keysDown;
 			foreach (var b in Behaviours()) if (!b.awake) { b.awake = true; b.Call("Awake"); }
 			foreach (var b in Behaviours()) if (!b.started) { b.started = true; b.Call("Start"); }
-			foreach (var b in Behaviours()) if (b.gameObject.activeSelf) b.Call("Update");
+			foreach (var b in Behaviours()) b.Call("Update");
 			Flush();
 		}
 
@@ -53,14 +52,12 @@ namespace UnityEngine {
 	}
 
 	public class GameObject : Object {
-		public string name;
 		public string tag = "Untagged";
 		public bool activeSelf { get; private set; } = true;
 		public RectTransform transform { get; }
 		internal readonly List<Component> components = new List<Component>();
 
-		public GameObject(string name) {
-			this.name = name;
+		public GameObject(string name = null) {
 			transform = AddComponent<RectTransform>();
 			Engine.scene.Add(this);
 		}
@@ -143,9 +140,7 @@ namespace UnityEngine {
 
 	public record struct Ray(Vector3 origin, Vector3 direction);
 
-	public struct RaycastHit {
-		public Collider collider;
-	}
+	public record struct RaycastHit(Collider collider);
 
 	public class Camera : Component {
 		public float fieldOfView = 60, pixelWidth = 800, pixelHeight = 600;
@@ -153,8 +148,7 @@ namespace UnityEngine {
 		public static Camera main => Object.FindObjectsOfType<Camera>().FirstOrDefault(c => c.CompareTag("MainCamera"));
 
 		public Ray ScreenPointToRay(Vector3 pos) {
-			float h = MathF.Tan(fieldOfView * MathF.PI / 360);
-			var dir = new N.Vector3((2 * pos.x / pixelWidth - 1) * h * pixelWidth / pixelHeight, (2 * pos.y / pixelHeight - 1) * h, 1);
+			var dir = new N.Vector3(2 * pos.x - pixelWidth, 2 * pos.y - pixelHeight, pixelHeight / MathF.Tan(fieldOfView * MathF.PI / 360));
 			return new Ray(transform.position, Vector3.From(N.Vector3.Normalize(transform.rotation.Rotate(dir))));
 		}
 	}
@@ -170,14 +164,14 @@ namespace UnityEngine {
 
 	public static class Physics {
 		public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance) {
-			hit = new RaycastHit();
+			hit = default;
 			foreach (var c in Object.FindObjectsOfType<Collider>()) {
 				var toCentre = c.transform.position.n - ray.origin.n;
 				float along = N.Vector3.Dot(toCentre, ray.direction.n);
 				float off = toCentre.LengthSquared() - along * along;
-				float t = along - MathF.Sqrt(c.radius * c.radius - off);
-				if (off <= c.radius * c.radius && t >= 0 && t <= maxDistance) {
-					(hit.collider, maxDistance) = (c, t);
+				float t = along - MathF.Sqrt(c.radius * c.radius - off); // NaN when the ray passes by
+				if (t >= 0 && t <= maxDistance) {
+					(hit, maxDistance) = (new RaycastHit(c), t);
 				}
 			}
 			return hit.collider != null;
@@ -187,8 +181,7 @@ namespace UnityEngine {
 	public class Sprite : Object { }
 
 	public static class Time {
-		public static float deltaTime { get; internal set; }
-		public static float time { get; internal set; }
+		public static float deltaTime, time;
 	}
 
 	public enum KeyCode { F }
@@ -205,7 +198,6 @@ namespace UnityEngine {
 		public static int Range(int min, int max) => System.Random.Shared.Next(min, max);
 	}
 
-	// Kept in a file in the working folder, so the values last from one run to the next.
 	public static class PlayerPrefs {
 		const string file = "PlayerPrefs.json";
 		static readonly Dictionary<string, string> prefs = File.Exists(file) ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(file)) : new Dictionary<string, string>();

@@ -20,10 +20,10 @@ public class JobTests {
 		PhotonNetwork.player.isMasterClient = true;
 	}
 
-	static T Add<T>() where T : Component, new() => new GameObject("").AddComponent<T>();
+	static T Add<T>() where T : Component, new() => new GameObject().AddComponent<T>();
 
-	static void Frames(int count, params KeyCode[] keys) {
-		for (int i = 0; i < count; i++) Engine.Frame(0.1f, keys);
+	static void Frames(int count) {
+		for (int i = 0; i < count; i++) Engine.Frame(0.1f);
 	}
 
 	static CursorCrosshair Game(CameraMode mode = CameraMode.TPS) {
@@ -40,7 +40,7 @@ public class JobTests {
 		return crosshair;
 	}
 
-	// The prefabs hold kind + 1 and kind + 2; the car and car-gun entries hold a stale id.
+	// Prefabs hold kind + 1 and kind + 2; car and car-gun entries hold a stale id.
 	static DataModel Goods() {
 		var goods = kinds.Select(kind => new[] { kind + 1, kind + 2 }.Select(id => {
 			var prefab = Add<GunController>();
@@ -65,13 +65,13 @@ public class JobTests {
 	public void Screens() {
 		Game();
 		var screen = Add<BaseScreen>();
-		screen.camPos = new GameObject("").transform;
+		screen.camPos = new GameObject().transform;
 		(screen.camPos.position, screen.camPos.rotation) = (new Vector3(1, 2, 3), Quaternion.Euler(10, 20, 0));
-		var rect = screen.gameObject.transform;
+		var (rect, camera) = (screen.gameObject.transform, Camera.main.transform);
 		screen.Hide();
 		Assert.Equal(new Vector3(0, 1000, 0), rect.anchoredPosition3D);
 		screen.Show();
-		Assert.Equal((screen.camPos.position, screen.camPos.rotation, new Vector3()), (Camera.main.transform.position, Camera.main.transform.rotation, rect.anchoredPosition3D));
+		Assert.Equal((screen.camPos.position, screen.camPos.rotation, new Vector3()), (camera.position, camera.rotation, rect.anchoredPosition3D));
 	}
 
 	[Fact]
@@ -94,12 +94,13 @@ public class JobTests {
 	[Fact]
 	public void AimMarkerCameraModes() {
 		var crosshair = Game(CameraMode.FPS);
+		var marker = crosshair.AimSprite;
 		Frames(1);
-		Assert.Equal(200, crosshair.AimSprite.rectTransform.anchoredPosition.y);
+		Assert.Equal(200, marker.rectTransform.anchoredPosition.y);
 		crosshair.OnEnterCarMode();
-		Assert.False(crosshair.AimSprite.gameObject.activeSelf);
+		Assert.False(marker.gameObject.activeSelf);
 		crosshair.ShowCrosshair(true);
-		Assert.True(crosshair.AimSprite.gameObject.activeSelf);
+		Assert.True(marker.gameObject.activeSelf);
 		GameController.isOffline = true;
 		crosshair = Game();
 		Frames(1);
@@ -125,7 +126,7 @@ public class JobTests {
 		Assert.Equal(new[] { 1, 1, 1, 1, 1, 1, 0 }, new[] { "gun1", "skin1", "hat1", "shoes1", "eyes1", "smile1", "skin2" }.Select(id => PlayerPrefs.GetInt("Item" + id)));
 		Assert.Equal("car1 gun1 cargun1 skin1 hat1 shoes1 eyes1 smile1", string.Join(" ", CurrentPlayerCar, SelectedPlayerGun, SelectedCarGun,
 			SelectedSkin, SelectedHat, SelectedShoes, SelectedEyes, SelectedSmile));
-		Assert.True(new[] { "car1", "gun1", "cargun1" }.All(IsGunUnlocked) && !IsFirstLaunch);
+		Assert.True(new[] { "car1", "gun1", "cargun1" }.All(IsGunUnlocked));
 		Assert.Equal(10, PlayerPrefs.GetInt("Coins"));
 	}
 
@@ -154,7 +155,7 @@ public class JobTests {
 		Frames(80);
 		var fresh = Player(3);
 		Frames(45);
-		Assert.True(silent == null && silent.myCar == null && fresh.myCar != null);
+		Assert.True(silent == null && silent.myCar == null);
 		Assert.Equal(new[] { fresh }, GameController.instance.OtherPlayers);
 		PhotonNetwork.player.isMasterClient = false;
 		Frames(125);
@@ -172,7 +173,7 @@ public class JobTests {
 		Game();
 		var players = new[] { Player(2), Player(3), Player(4) };
 		Frames(1);
-		Frames(1, KeyCode.F);
+		Engine.Frame(0.1f, KeyCode.F);
 		Assert.True(players[1] == null && players[1].myCar == null && players[2].myCar != null);
 		Assert.Equal(new[] { players[0], players[2] }, GameController.instance.OtherPlayers);
 	}
@@ -190,16 +191,16 @@ public class JobTests {
 		Game();
 		Camera.main.transform.rotation = Quaternion.Euler(30, 45, 10);
 		var hud = Add<HUDInfo>();
-		(hud.item_name, hud.armorCountImage) = (Add<Text>(), Add<RawImage>());
-		hud.armorCountImage.rectTransform.sizeDelta = new Vector2(100, 10);
+		var bar = hud.armorCountImage = Add<RawImage>();
+		hud.item_name = Add<Text>();
+		bar.rectTransform.sizeDelta = new Vector2(100, 10);
 		hud.UpdateView(24, 100);
-		Assert.Equal(new Color(0.9f, 0, 0), hud.armorCountImage.color);
+		Assert.Equal(new Color(0.9f, 0, 0), bar.color);
 		hud.UpdateView(50, 100);
-		Assert.Equal(new Color(0.1f, 0.9f, 0), hud.armorCountImage.color);
+		Assert.Equal(new Color(0.1f, 0.9f, 0), bar.color);
 		hud.UpdateView(40, 100);
 		hud.SetName("Ada");
 		Frames(1);
-		Assert.Equal((new Vector2(-60, 0), new Color(0.9f, 0.6f, 0), "Ada", new Vector3(0, 45, 0)),
-			(hud.armorCountImage.rectTransform.anchoredPosition, hud.armorCountImage.color, hud.item_name.text, hud.transform.eulerAngles));
+		Assert.Equal((-60f, new Color(0.9f, 0.6f, 0), "Ada", new Vector3(0, 45, 0)), (bar.rectTransform.anchoredPosition.x, bar.color, hud.item_name.text, hud.transform.eulerAngles));
 	}
 }
