@@ -7,7 +7,7 @@ using static StorageController;
 
 T Add<T>() where T : Component, new() => new GameObject().AddComponent<T>();
 
-GoodItem[] Two(string kind) => new[] { kind + 1, kind + 2 }.Select(id => new GoodItem { id = id, prefab = new GameObject(id) }).ToArray();
+GoodItem[] Two(string kind) => new[] { kind + 1, kind + 2 }.Select(id => new GoodItem { id = id, prefab = new GameObject() }).ToArray();
 
 var camera = Add<Camera>();
 camera.gameObject.tag = "MainCamera";

@@ -22,7 +22,7 @@ public class DisconnectedPlayersChecker : Photon.MonoBehaviour
 			}
 			
 			//DEBUG
-			if (Input.GetKeyDown(KeyCode.F))			{
+			if (Input.GetKeyDown(KeyCode.F) && GameController.instance.OtherPlayers.Count > 1)			{
 				PhotonNetwork.Destroy(GameController.instance.OtherPlayers[1].gameObject);
 				PhotonNetwork.Destroy(GameController.instance.OtherPlayers[1].myCar.gameObject);
 			}

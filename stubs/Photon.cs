@@ -40,7 +40,7 @@ public class PhotonView : Photon.MonoBehaviour {
 }
 
 public static class PhotonNetwork {
-	// The local player: master client of the room unless set otherwise.
+	// The local player: master client unless set otherwise.
 	public static PhotonPlayer player = new PhotonPlayer { isMasterClient = true };
 
 	public static bool isMasterClient => player.isMasterClient;

@@ -57,7 +57,7 @@ namespace UnityEngine {
 		public RectTransform transform { get; }
 		internal readonly List<Component> components = new List<Component>();
 
-		public GameObject(string name = null) {
+		public GameObject() {
 			transform = AddComponent<RectTransform>();
 			Engine.scene.Add(this);
 		}
@@ -170,9 +170,7 @@ namespace UnityEngine {
 				float along = N.Vector3.Dot(toCentre, ray.direction.n);
 				float off = toCentre.LengthSquared() - along * along;
 				float t = along - MathF.Sqrt(c.radius * c.radius - off); // NaN when the ray passes by
-				if (t >= 0 && t <= maxDistance) {
-					(hit, maxDistance) = (new RaycastHit(c), t);
-				}
+				if (t >= 0 && t <= maxDistance) (hit, maxDistance) = (new RaycastHit(c), t);
 			}
 			return hit.collider != null;
 		}

@@ -171,8 +171,9 @@ public class JobTests {
 	[Fact]
 	public void KeyF() {
 		Game();
-		var players = new[] { Player(2), Player(3), Player(4) };
-		Frames(1);
+		var first = Player(2);
+		Engine.Frame(0.1f, KeyCode.F);
+		var players = new[] { first, Player(3), Player(4) };
 		Engine.Frame(0.1f, KeyCode.F);
 		Assert.True(players[1] == null && players[1].myCar == null && players[2].myCar != null);
 		Assert.Equal(new[] { players[0], players[2] }, GameController.instance.OtherPlayers);
