@@ -45,15 +45,15 @@ public class DisconnectedPlayersChecker : Photon.MonoBehaviour
 		}
 
 		[PunRPC]
-		void DestroyThisPidorgs(int playerid, PhotonMessageInfo info){
+		void DestroyThisPidorgs(int viewID, PhotonMessageInfo info){
 		// Only a call sent by the master client is obeyed, so other clients cannot remove players.
 		if (info.sender == null || !info.sender.isMasterClient) {
 			return;
 		}
 		print ("DestroyThisPidorgs");
-			PhotonView viewID = PhotonView.Find (playerid);
-			if (viewID != null) {
-					PlayerController player = viewID.GetComponent<PlayerController> ();
+			PhotonView view = PhotonView.Find (viewID);
+			if (view != null) {
+					PlayerController player = view.GetComponent<PlayerController> ();
 					if (player != null) {
 							// Car is read before the player is destroyed; myCar must be set or
 							// this throws.
